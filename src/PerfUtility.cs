@@ -130,7 +130,7 @@ namespace ValteMex.FreeTool.ExchangeMon.ExchangeStats
                             // Math.Round rounds halves to even, so 2.5 becomes 2 and 3.5 becomes
                             // 4. Values of -0.5 and above round to zero and succeed. Values below
                             // that, and NaN, overflow and return false.
-                            propertyValue = Convert.ToUInt64(Math.Round((double)((float)value)));
+                            propertyValue = Convert.ToUInt64(Math.Round((float)value));
                             result = true;
                             break;
                         case CimType.Real64:
@@ -206,7 +206,7 @@ namespace ValteMex.FreeTool.ExchangeMon.ExchangeStats
                             result = true;
                             break;
                         case CimType.Real32:
-                            propertyValue = Convert.ToInt64(Math.Round((double)((float)value)));
+                            propertyValue = Convert.ToInt64(Math.Round((float)value));
                             result = true;
                             break;
                         case CimType.Real64:
