@@ -78,7 +78,7 @@ namespace ValteMex.FreeTool.ExchangeMon.ExchangeStats
         /// </summary>
         public static bool getUInt64(ManagementObject m, string propertyName, out ulong propertyValue)
         {
-            propertyValue = 0u;
+            propertyValue = 0UL;
             bool result;
             try
             {
